@@ -21,7 +21,7 @@ public class LevelOpenningManager : BaseSceneManager {
 		// Level 2 loads no banner XML; other levels load two Sprites sheets, e.g. level 3 loads
 		// "levels/level3/level3_banner1.xml" and "_banner2.xml".
 		if(levelNum == 2) {
-			loadNextCache();
+			loadNextCache(null, null);
 		}
 		else {
 			string[] xmlPaths = new string[2] {"levels/level" + levelNum + "/level" + levelNum + "_banner1.xml",
