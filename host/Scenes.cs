@@ -51,9 +51,7 @@ public static class Scenes {
     }
 
     internal static SkeletonAnimation Skel(string name, Transform p, float x = 0, float y = 0) {
-        GameObject g = Go(name, p, x, y);
-        g.AddComponent<MeshRenderer>();
-        return g.AddComponent<SkeletonAnimation>();
+        return Go(name, p, x, y).AddComponent<SkeletonAnimation>();
     }
 
     internal static AudioSource Sound(GameObject g, string clip = null) {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace DG.Tweening {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, OutQuad, InBack, OutBack, OutElastic }
+    public enum Ease { Unset, OutSine, InBack, OutBack, OutElastic }
 
     // A tween plays its loops over `duration` seconds of game time; a Sequence plays its children one after another.
     public abstract class Tween {
@@ -72,16 +72,13 @@ namespace DG.Tweening {
         static float EaseValue(Ease e, float t) {
             const float c1 = 1.70158f, c3 = c1 + 1f;
             switch (e) {
-                case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
                 case Ease.InBack: return c3 * t * t * t - c1 * t * t;
                 case Ease.OutBack: return 1f + c3 * (t - 1) * (t - 1) * (t - 1) + c1 * (t - 1) * (t - 1);
                 case Ease.OutElastic:
                     if (t <= 0 || t >= 1) return t <= 0 ? 0 : 1;
                     return (float)(Math.Pow(2, -10 * t) * Math.Sin((t * 10 - 0.75) * (2 * Math.PI / 3)) + 1);
-                default: return 1f - (1f - t) * (1f - t); // OutQuad, also for Unset
+                default: return 1f - (1f - t) * (1f - t); // Unset: DOTween's default, OutQuad
             }
         }
     }
