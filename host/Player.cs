@@ -28,6 +28,14 @@ public class Player {
         return go;
     }
 
+    // Unity's event system hits only graphics that are switched on: an object whose own Image or Text is off takes no touch.
+    static bool Hidden(GameObject go, string path) {
+        Graphic g = go.GetComponent<Graphic>();
+        if (g == null || g.enabled) return false;
+        Engine.Log("[error] nothing took the touch on " + path + ": its graphic is off");
+        return true;
+    }
+
     static Vector2 ScreenPoint(GameObject go) {
         Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
         return new Vector2(p.x, p.y);
@@ -78,7 +86,7 @@ public class Player {
     public void Click(string path) {
         Engine.Step(); // a touch comes in a later frame than what made its target (Start has run)
         GameObject go = Find(path);
-        if (go == null) return;
+        if (go == null || Hidden(go, path)) return;
         Vector2 p = ScreenPoint(go);
         Engine.MousePosition = p;
         if (UsesMouse(go)) {
@@ -97,7 +105,7 @@ public class Player {
     public void Drag(string path, string to) {
         Engine.Step();
         GameObject go = Find(path), target = Find(to);
-        if (go == null || target == null) return;
+        if (go == null || target == null || Hidden(go, path)) return;
         Vector2 a = ScreenPoint(go), b = ScreenPoint(target);
         Engine.MousePosition = a;
         const int steps = 10;

@@ -245,8 +245,13 @@ public class LevelTests : GameTest {
 
     [Fact]
     public void LevelFourBikeShowsNextAfterItsTenStepsThenOpensItsEnding() {
+        PlayerPrefs.SetInt(AppConfigs.keyForMapLock, 4);
         Open("Level4", 4);
         player.Wait(1);
+        player.Click(Next);
+        player.Wait(2.5f);
+        Assert.Equal("Level4", Scene);
+        Assert.Equal(4, AppConfigs.getLevelLockNum());
         player.Drag(Cat + "ballon", Col + "ballon_1");
         Assert.Contains("ballon_4 [Image", Look());
         player.Click(Item + "ballon_2");
