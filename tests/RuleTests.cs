@@ -17,8 +17,7 @@ public class RuleTests : GameTest {
 
     [Fact]
     public void CameraButtonShowsThePhotoWhichSavesOrCloses() {
-        string file = Path.Combine(Application.persistentDataPath, "Mermaid Princess Love Story.jpg");
-        File.Delete(file);
+        foreach (string jpg in Directory.GetFiles(Application.persistentDataPath, "*.jpg")) File.Delete(jpg);
         Open("Level1", 1);
         player.Wait(2);
         player.Click("Canvas/camera");
@@ -30,6 +29,7 @@ public class RuleTests : GameTest {
         Assert.False(GameObject.Find("Canvas/photobanner(Clone)/backLight").GetComponent<Image>().enabled);
         player.Click("Canvas/photobanner(Clone)/content/download");
         Assert.True(Logged("[sdk] permissions READ, WRITE (101): granted"));
+        string file = Assert.Single(Directory.GetFiles(Application.persistentDataPath, "*.jpg"));
         Assert.True(Logged("[sdk] save image " + file));
         Assert.True(new FileInfo(file).Length > 0);
         Assert.True(Logged("[sdk] alert: Saved succesfully."));
@@ -161,13 +161,13 @@ public class RuleTests : GameTest {
     [Fact]
     public void StoreCodeChoosesTheProductIds() {
         AndroidHelper.platformCode = 33;
-        Assert.Equal("com.pelmeren.little_mermaidlove.levels", AppConfigs.Iapid_level);
+        Assert.Equal(AppConfigs.Iapid_level_AMAZON, AppConfigs.Iapid_level);
         Assert.Equal(AppConfigs.Iapid_decoration_AMAZON, AppConfigs.Iapid_decoration);
         Assert.Equal(AppConfigs.Iapid_character_AMAZON, AppConfigs.Iapid_character);
         Assert.Equal(AppConfigs.Iapid_ads_AMAZON, AppConfigs.Iapid_ads);
         Assert.Equal(AppConfigs.Iapid_unlockall_AMAZON, AppConfigs.Iapid_unlockall);
         AndroidHelper.platformCode = 32;
-        Assert.Equal("com.pelmeren.little_mermaid_love.levels", AppConfigs.Iapid_level);
+        Assert.Equal(AppConfigs.Iapid_level_GOOGLEPLAY, AppConfigs.Iapid_level);
         Assert.Equal(AppConfigs.Iapid_decoration_GOOGLEPLAY, AppConfigs.Iapid_decoration);
         Assert.Equal(AppConfigs.Iapid_character_GOOGLEPLAY, AppConfigs.Iapid_character);
         Assert.Equal(AppConfigs.Iapid_ads_GOOGLEPLAY, AppConfigs.Iapid_ads);
