@@ -102,17 +102,23 @@ public class Player {
         Engine.Step();
     }
 
-    public void Drag(string path, string to) {
+    // Drags from the object at path onto each object of to in turn, in a straight line to each.
+    public void Drag(string path, params string[] to) {
         Engine.Step();
-        GameObject go = Find(path), target = Find(to);
-        if (go == null || target == null || Hidden(go, path)) return;
-        Vector2 a = ScreenPoint(go), b = ScreenPoint(target);
-        Engine.MousePosition = a;
+        GameObject go = Find(path);
+        if (go == null || Array.Exists(to, t => Find(t) == null) || Hidden(go, path)) return;
+        Vector2 a = ScreenPoint(go);
+        List<Vector2> points = new List<Vector2>();
         const int steps = 10;
+        foreach (string t in to) {
+            Vector2 from = points.Count > 0 ? points[points.Count - 1] : a, b = ScreenPoint(GameObject.Find(t));
+            for (int i = 1; i <= steps; i++) points.Add(Vector2.Lerp(from, b, i / (float)steps));
+        }
+        Engine.MousePosition = a;
         if (UsesMouse(go)) {
             Mouse(go, "OnMouseDown");
-            for (int i = 1; i <= steps && go; i++) {
-                Engine.MousePosition = Vector2.Lerp(a, b, i / (float)steps);
+            for (int i = 0; i < points.Count && go; i++) {
+                Engine.MousePosition = points[i];
                 Mouse(go, "OnMouseDrag");
                 Engine.Step();
             }
@@ -124,8 +130,8 @@ public class Player {
         d.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(d));
         d.pointerDrag = Send<IBeginDragHandler>(go, h => h.OnBeginDrag(d));
         Engine.Step();
-        for (int i = 1; i <= steps && go; i++) {
-            Vector2 p = Vector2.Lerp(a, b, i / (float)steps);
+        for (int i = 0; i < points.Count && go; i++) {
+            Vector2 p = points[i];
             d.delta = p - d.position;
             d.position = p;
             Engine.MousePosition = p;
@@ -203,8 +209,8 @@ public class Player {
                 case "wait": Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "click": Click(arg); break;
                 case "drag":
-                    int sp = arg.LastIndexOf(' ');
-                    if (sp < 0) Engine.Log("[error] drag needs PATH TO"); else Drag(arg.Substring(0, sp).Trim(), arg.Substring(sp + 1));
+                    string[] d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (d.Length < 2) Engine.Log("[error] drag needs PATH TO"); else Drag(d[0], d[1..]);
                     break;
                 case "key": Key(arg); break;
                 case "look": foreach (string l in Look().TrimEnd('\n').Split('\n')) Engine.Log(l); break;
