@@ -22,11 +22,10 @@ public class BaseLevelManager :BaseSceneManager {
     #region  资源加载部分
     protected override void beforeLoad()
     {
-        // Both controller and layer must be assigned despite the header; either being unassigned
-        // throws here.
+        // Either may be left unassigned, as the headers allow; setAssetsInChild skips it.
         GameObject[] gameObjects=new GameObject[]{
-            controller.gameObject,
-            layer.gameObject
+            controller ? controller.gameObject : null,
+            layer ? layer.gameObject : null
         };
 
          

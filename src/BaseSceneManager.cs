@@ -49,9 +49,6 @@ public class BaseSceneManager : BasePageManager {
     private void setAllAssets(){
         if(newAssets!=null&&newAssets.Length>0){
             ResManager.Instance.LoadGroup(newAssets,a=>{
-              // Posted before allAssets is filled, so listeners reading assets here still see the
-              // old value.
-              SingleTon<NotificationCenter>.Instance.postNotificationEvent("LoadedComplate",null);
               if(cacheAssets!=null&&cacheAssets.Length>0){
                   // New assets first, then cached ones: 3 new and 2 cached give indexes 0-2 new,
                   // 3-4 cached.
@@ -67,6 +64,8 @@ public class BaseSceneManager : BasePageManager {
               }else{
                   allAssets=(ResManager.Asset[])newAssets.Clone();
               }
+              // Posted once allAssets is filled, so listeners reading assets see this scene's.
+              SingleTon<NotificationCenter>.Instance.postNotificationEvent("LoadedComplate",null);
             });
         }else if(cacheAssets!=null&&cacheAssets.Length>0){
                allAssets=(ResManager.Asset[])cacheAssets.Clone();

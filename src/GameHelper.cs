@@ -52,11 +52,13 @@ class GameHelper : SingleTon<GameHelper> {
         float endCos = Vector2.Dot(Vector2.right, endVec);
         float beginAngle = begin.y < center.y ? Mathf.Acos(beginCos) * Mathf.Rad2Deg : -Mathf.Acos(beginCos) * Mathf.Rad2Deg;
         float endAngle = end.y < center.y ? Mathf.Acos(endCos) * Mathf.Rad2Deg : -Mathf.Acos(endCos) * Mathf.Rad2Deg;
-        // Equal angles count as clockwise.
-        if (endAngle == beginAngle) {
+        // The change is taken the short way round, so a move across the negative x axis keeps
+        // its direction. No change counts as clockwise.
+        float change = Mathf.DeltaAngle(beginAngle, endAngle);
+        if (change == 0) {
             return true;
         } else {
-            return endAngle > beginAngle ? true : false;
+            return change > 0 ? true : false;
         }
     }
 
@@ -65,9 +67,9 @@ class GameHelper : SingleTon<GameHelper> {
      * 获得旋转角度
      * */
     public float getRealAngel(Vector2 begin, Vector2 end, Vector2 center, Angles angles = Angles.Angle360) {
-        // Vector2.Angle is unsigned, 0..180; with Angle360 the clockwise sign turns it negative,
-        // for example 30 becomes -30.
-        float abs = Vector2.Angle(begin, end);
+        // The angle between the two points as seen from the centre. Vector2.Angle is unsigned,
+        // 0..180; with Angle360 the clockwise sign turns it negative, for example 30 becomes -30.
+        float abs = Vector2.Angle(begin - center, end - center);
         if (angles == Angles.Angle360 && judgeClockWise(begin, end, center)) {
             abs = -abs;
         }
@@ -87,7 +89,8 @@ class GameHelper : SingleTon<GameHelper> {
         float scale = 1f;
         if (isCollider) {
             Collider2D tmp = (Collider2D)go;
-            scale = 100 * tmp.transform.lossyScale.x;
+            // World bounds already hold the object's scale; only world units become pixels.
+            scale = 100;
             size = tmp.bounds.size;
             position = Camera.main.WorldToScreenPoint(tmp.transform.position);
         } else {

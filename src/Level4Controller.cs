@@ -30,6 +30,9 @@ public class Level4Controller : LevelController
     private Collider2D curCollider;
     private Image curImage;
     private Spine.Slot ball;
+    // The endless tweens of the arrow and of the running tool, killed when they are done with.
+    private Sequence arrowSequence;
+    private Sequence toolSequence;
     protected override void Start()
     {
         base.Start();
@@ -165,9 +168,10 @@ public class Level4Controller : LevelController
             Sequence seq = DOTween.Sequence();
             seq.Append(arrow.transform.DOBlendableLocalMoveBy(new Vector2(20, 0), 0.5f));
             // SetLoops is called on the sequence that Append returns, so the whole 0.5 s out and
-            // back loops forever.
+            // back loops until the pump is clicked.
             seq.Append(arrow.transform.DOBlendableLocalMoveBy(new Vector2(-20, 0), 0.5f)).SetLoops(-1);
             seq.Play();
+            arrowSequence = seq;
             EventTriggerListener.Get(all.gameObject).OnClick += onPumbClicked;
            
         }
@@ -184,6 +188,7 @@ public class Level4Controller : LevelController
             seq.Append(part.transform.DOBlendableMoveBy(new Vector3(-0.05f, 0, 0), 0.1f));
             seq.Append(part.transform.DOBlendableMoveBy(new Vector3(0.05f, 0, 0), 0.1f)).SetLoops(-1);
             seq.Play();
+            toolSequence = seq;
             StartCoroutine(onPaintDone(paint));
         }
         else if (choosName == brash)
@@ -198,6 +203,7 @@ public class Level4Controller : LevelController
             seq.Append(brash.transform.DOBlendableMoveBy(new Vector3(0.2f, 0, 0), 0.5f)).SetLoops(-1);
 
             seq.Play();
+            toolSequence = seq;
             StartCoroutine(onBrashDone( brash));
         }
         else if (choosName == gear)
@@ -225,6 +231,7 @@ public class Level4Controller : LevelController
 
         showUGUIParticle("prefeb/smallParticle", canvas, curCollider.transform.localPosition);
         removeCollider(curCollider);
+        toolSequence.Kill();
         UnityEngine.Object.Destroy(paint.gameObject);
         showFirstScrollView();
 
@@ -253,6 +260,7 @@ public class Level4Controller : LevelController
         AudioManager.Instance.StopMusicByGUID(soundName);
 
         removeCollider(curCollider);
+        toolSequence.Kill();
         UnityEngine.Object.Destroy(brash.gameObject);
         showFirstScrollView();
 
@@ -276,6 +284,7 @@ public class Level4Controller : LevelController
     void onPumbClicked(GameObject go,PointerEventData eventData)
     {
         arrow.enabled = false;
+        arrowSequence.Kill();
         EventTriggerListener.Get(go).OnClick -= onPumbClicked;
      Image pump=  go.GetComponent<Image>();
      int wheerIndex=  SingleTon<CollisionManager>.Instance.getColliderIndex(curCollider);

@@ -64,11 +64,10 @@ public class Level4EndingController : LevelTextController
         //hair
         //1_2 1_1/ 选中的 2_2 2_1
         int hair = dataElissa["hair"];
-        // When a hair style is chosen only hair_1 gets new art; hair_2 keeps whatever the skeleton
-        // already shows.
         if (hair != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + hair + "_1");
+            CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/" + hair + "_2");
         }
         else
         {

@@ -102,13 +102,13 @@ public class Level5OpenningController : LevelTextController {
 			setAnimation(rebecca, "lv5_1");
 		}
 		else if(index == 6) {
-			// elissa's timeScale is never set back to 1 in the shown branches, so it stays at 0.8
-			// for the rest of the scene.
+			// Slowed for this line only; the next line sets it back to 1.
 			elissa.timeScale = 0.8f;
 			setAnimation(elissa, "lv5_3");
 			setAnimation(rebecca, "daiji");
 		}
 		else if(index == 7) {
+			elissa.timeScale = 1.0f;
 			setAnimation(elissa, "daijiren2");
 			setAnimation(rebecca, "lv5_1");
 		}

@@ -18,6 +18,8 @@ public class Level6Controller : LevelController
 
     Image curImage;
     int allCount;
+    // The running tool's endless bobbing, killed before the tool is destroyed.
+    Sequence toolSequence;
 
     string bottom = "buttom";
     string top = "top";
@@ -144,11 +146,12 @@ public class Level6Controller : LevelController
                 curMachine.transform.position = curCollider.transform.position + new Vector3(-2, -1.1f);
                 Sequence sequence = DOTween.Sequence();
                 // Bobs 0.5 units up, then back down, each move taking 0.5 s. SetLoops(-1) repeats
-                // it without end.
+                // it until onHairDone kills it.
                 sequence.Append(curMachine.transform.DOBlendableMoveBy(new Vector3(0, 0.5f), 0.5f))
                 .Append(curMachine.transform.DOBlendableMoveBy(new Vector3(0, -0.5f), 0.5f))
                 .SetLoops(-1);
                 sequence.Play();
+                toolSequence = sequence;
                 var sp =  showUnityParticle("prefeb/wind", curMachine.transform, new Vector3(100, 100, 0));
                 sp.transform.localScale = new Vector3(1, 1, -1);
                 StartCoroutine(onHairDone(curMachine));
@@ -162,6 +165,7 @@ public class Level6Controller : LevelController
                 .Append(curMachine.transform.DOBlendableMoveBy(new Vector3(.5f, 0), 0.5f))
                 .SetLoops(-1);
                 sequence.Play();
+                toolSequence = sequence;
                 StartCoroutine(onBeardDone(curMachine));
             }
             removeCollider(curCollider);
@@ -183,6 +187,7 @@ public class Level6Controller : LevelController
         }
         yield return new WaitForSeconds(1);
         judge();
+        toolSequence.Kill();
         GameObject.Destroy(machine.gameObject);
         showFirstScrollView();
     }
@@ -194,6 +199,7 @@ public class Level6Controller : LevelController
     {
         yield return new WaitForSeconds(4);
         judge();
+        toolSequence.Kill();
         GameObject.Destroy(machine.gameObject);
         SingleTon<NotificationCenter>.Instance.postNotificationEvent("onBeardDone");
         showFirstScrollView();

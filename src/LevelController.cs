@@ -297,6 +297,11 @@ public class LevelController : MonoBehaviour {
     /// </summary>
     protected void CreateAttachmentByTexture(Slot slot, string path) {
         ResManager.Instance.LoadTexture2DFromStreamingAsset(path + ".png", (tt) => {
+            // Once this object is gone, OnDestroy has freed the cache, so the texture is freed too.
+            if (!this) {
+                DestroyImmediate(tt);
+                return;
+            }
             if (_cache.ContainsKey(slot)) {
                 DestroyImmediate(_cache[slot]);
             }
@@ -372,11 +377,14 @@ public class LevelController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Waits one frame so the new instance is set up before it receives the begin-drag event.
+    /// Waits one frame so the new instance is set up before it receives the begin-drag event,
+    /// unless the drag has already ended and the image is gone.
     /// </summary>
     IEnumerator startDrag(PointerEventData data) {
         yield return new WaitForEndOfFrame();
-        moveSprite.OnBeginDrag(data);
+        if (moveSprite) {
+            moveSprite.OnBeginDrag(data);
+        }
     }
 
 

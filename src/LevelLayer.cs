@@ -44,6 +44,11 @@ public class LevelLayer : MonoBehaviour
     /// </summary>
     protected void CreateAttachmentByTexture(Spine.Slot slot, string path) {
         ResManager.Instance.LoadTexture2DFromStreamingAsset(path + ".png", (tt) => {
+            // Once this object is gone, OnDestroy has freed the cache, so the texture is freed too.
+            if(!this) {
+                DestroyImmediate(tt);
+                return;
+            }
             if(_cache.ContainsKey(slot)) {
                 DestroyImmediate(_cache[slot]);
             }

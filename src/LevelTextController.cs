@@ -47,8 +47,12 @@ public class LevelTextController : MonoBehaviour {
 	//画像を置換
 	protected void CreateAttachmentByTexture(Spine.Slot slot, string path) {
 		// Loading is asynchronous, so the texture may appear some frames later, or after this
-		// object is gone.
+		// object is gone: OnDestroy has then freed the cache, so the texture is freed at once.
 		ResManager.Instance.LoadTexture2DFromStreamingAsset(path + ".png", tt => {
+			if(!this) {
+				DestroyImmediate(tt);
+				return;
+			}
 			// Filling a slot a second time destroys the old texture so only the latest one is kept
 			// per slot.
 			if(_cache.ContainsKey(slot)) {

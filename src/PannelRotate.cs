@@ -12,8 +12,8 @@ public class PannelRotate : MonoBehaviour {
 	void OnMouseDown() {
 		oldPoint = Input.mousePosition;
 		// Grabbing the panel stops any running tweens so they don't fight the drag.
-		if(DG.Tweening.DOTween.IsTweening(gameObject)) {
-			DG.Tweening.DOTween.Kill(gameObject);
+		if(DG.Tweening.DOTween.IsTweening(transform)) {
+			DG.Tweening.DOTween.Kill(transform);
 		}
 	}
 

@@ -36,12 +36,11 @@ public class photoImage : MonoBehaviour
 
     public void onDownloadClicked()
     {
-        // Both buttons are disabled so no second save can start during the 0.5 s before the popup
-        // destroys itself.
+        // Both buttons are disabled so no second save can start before the popup destroys itself,
+        // 0.5 s after the permission is answered (see Save).
         close.enabled = false;
         downLoad.enabled = false;
         Save();
-        StartCoroutine(closeObject());
     }
 
     public void setTexture(Texture2D tt)
@@ -67,6 +66,7 @@ public class photoImage : MonoBehaviour
         // Android.
         PluginManager.Instance.OnPermissionAction = (bool value, string code) =>
         {
+            StartCoroutine(closeObject());
             if (value == true)
             {
                 PluginManager.Instance.sharePlugin.SaveImage("Mermaid Princess Love Story", m_bytes, m_bytes.Length);

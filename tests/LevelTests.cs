@@ -389,8 +389,11 @@ public class LevelTests : GameTest {
         Assert.True(Logged("[sound] sounds/elissa/level2/wow"));
         Assert.NotNull(ResManager.Instance.GetAsset("select/select.xml"));
         Configs.elissaData["dress"] = 3;
+        Configs.elissaData["hair"] = 3;
         Open("Level4EndingScene", 4);
         player.Wait(0.5f);
+        Assert.Contains("slot hair_1: levels/level1/hair/3_1.png a=1", Look());
+        Assert.Contains("slot hair_2: levels/level1/hair/3_2.png a=1", Look());
         Assert.Contains("slot humandress/dress: levels/level3/dress/3.png a=1", Look());
         Assert.Contains("slot dirt1: - a=0", Look());
         WaitFor("SelectScene", 30);

@@ -49,8 +49,10 @@ public class RuleTests : GameTest {
         player.Wait(3);
         Transform panel = GameObject.Find("Canvas/GearGame(Clone)/content/panel").transform;
         Assert.Equal(0, panel.eulerAngles.z);
-        player.Drag("Canvas/GearGame(Clone)/content/panel", "Canvas/GearGame(Clone)/content/closeBtn");
-        Assert.NotEqual(0, panel.eulerAngles.z);
+        // Out from the centre, then 116 degrees clockwise around it (big1 to big5): the panel turns
+        // 116 * 0.02 * Rad2Deg = 133 degrees clockwise.
+        player.Drag("Canvas/GearGame(Clone)/content/panel", "Canvas/GearGame(Clone)/content/big1", "Canvas/GearGame(Clone)/content/big5");
+        Assert.Equal(360 - 133, panel.eulerAngles.z, 0);
     }
 
     [Fact]
@@ -80,6 +82,8 @@ public class RuleTests : GameTest {
         Assert.True(h.judgeClockWise(new Vector2(1, 0), new Vector2(0, -1), c));
         Assert.False(h.judgeClockWise(new Vector2(1, 0), new Vector2(0, 1), c));
         Assert.True(h.judgeClockWise(new Vector2(1, 1), new Vector2(2, 2), c));
+        Assert.True(h.judgeClockWise(new Vector2(-1, -0.1f), new Vector2(-1, 0.1f), c));
+        Assert.False(h.judgeClockWise(new Vector2(-1, 0.1f), new Vector2(-1, -0.1f), c));
         Assert.Equal(-90, h.getRealAngel(new Vector2(1, 0), new Vector2(0, -1), c), 3);
         Assert.Equal(90, h.getRealAngel(new Vector2(1, 0), new Vector2(0, -1), c, GameHelper.Angles.Angle180), 3);
         Assert.Equal(90, h.getRealAngel(new Vector2(1, 0), new Vector2(0, 1), c), 3);
@@ -203,12 +207,21 @@ public class RuleTests : GameTest {
         player.Wait(0.1f);
         Scene2 next = new GameObject("next").AddComponent<Scene2>();
         next.newAssets = new[] { new ResManager.Asset("home/home.xml", ResManager.AssetType.Sprites, ResManager.AssetPath.StreamingAssets, false) };
+        string[] seen = null;
+        Action<Notification> onLoaded = n => seen = next.assets?.Select(a => a.url).ToArray();
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("LoadedComplate", onLoaded);
         player.Wait(0.2f);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoaded);
+        Assert.Equal(new[] { "home/home.xml", "select/select.xml" }, seen);
         Assert.Equal(new[] { "home/home.xml", "select/select.xml" }, next.assets.Select(a => a.url));
         Assert.False(next.assets[1].cached);
         Scene2 third = new GameObject("third").AddComponent<Scene2>();
         player.Wait(0.2f);
         Assert.Equal(new[] { "select/select.xml" }, third.assets.Select(a => a.url));
+        // A level scene whose layer and controller are left empty still loads.
+        BaseLevelManager level = new GameObject("level").AddComponent<BaseLevelManager>();
+        player.Wait(0.2f);
+        Assert.Equal(new[] { "select/select.xml" }, level.assets.Select(a => a.url));
     }
 
     [Fact]

@@ -28,7 +28,7 @@ namespace DG.Tweening {
 
         public static Sequence Sequence() { return new Sequence(); }
 
-        // The target is the tweened object (a Transform, an Image) or its GameObject.
+        // The target is the tweened object (a Transform, an Image).
         public static bool IsTweening(object target) { return active.Exists(t => t.Targets(target)); }
         public static void Kill(object target) {
             foreach (Tween t in active.FindAll(t => t.Targets(target))) t.Kill();

@@ -20,9 +20,7 @@ namespace DG.Tweening {
         internal abstract void Apply(float position); // sets the target for this point of the loop
         internal virtual void Rewind() { elapsed = 0; complete = false; }
         internal virtual bool TargetGone() { return target is UnityEngine.Object o && o == null; }
-        internal virtual bool Targets(object o) {
-            return target != null && (target == o || target is UnityEngine.Component c && c != null && (object)c.gameObject == o);
-        }
+        internal virtual bool Targets(object o) { return target != null && target == o; }
 
         // Moves on by dt; true once every loop is done (OnComplete has then been called).
         internal bool Advance(float dt) {

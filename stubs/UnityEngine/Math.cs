@@ -76,6 +76,11 @@ namespace UnityEngine {
     public static class Mathf {
         public const float Rad2Deg = 57.29578f;
         public static float Acos(float f) { return (float)Math.Acos(f); }
+        // The shortest change from current to target, in degrees: -180..180.
+        public static float DeltaAngle(float current, float target) {
+            float d = ((target - current) % 360f + 360f) % 360f;
+            return d > 180f ? d - 360f : d;
+        }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
     }
 

@@ -26,9 +26,16 @@ namespace UnityEngine {
         public void Stop() { playing = false; }
     }
 
-    // bounds: centred on the object, the collider's unscaled size.
+    // bounds: in the world, as in Unity: centred on the object, the collider's size times the object's world scale
+    // (the game's colliders are not rotated).
     public class Collider2D : Behaviour {
-        public Bounds bounds { get { return new Bounds(transform.position, this is BoxCollider2D b ? b.size : Vector2.zero); } }
+        public Bounds bounds {
+            get {
+                Vector2 size = this is BoxCollider2D b ? b.size : Vector2.zero;
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.position, new Vector2(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y)));
+            }
+        }
     }
     public class BoxCollider2D : Collider2D {
         public Vector2 size { get; set; } = new Vector2(1, 1);
