@@ -106,13 +106,15 @@ public class Player {
     public void Drag(string path, params string[] to) {
         Engine.Step();
         GameObject go = Find(path);
-        if (go == null || Array.Exists(to, t => Find(t) == null) || Hidden(go, path)) return;
-        Vector2 a = ScreenPoint(go);
+        GameObject[] targets = Array.ConvertAll(to, Find);
+        if (go == null || Array.Exists(targets, t => t == null) || Hidden(go, path)) return;
+        Vector2 a = ScreenPoint(go), from = a;
         List<Vector2> points = new List<Vector2>();
         const int steps = 10;
-        foreach (string t in to) {
-            Vector2 from = points.Count > 0 ? points[points.Count - 1] : a, b = ScreenPoint(GameObject.Find(t));
+        foreach (GameObject target in targets) {
+            Vector2 b = ScreenPoint(target);
             for (int i = 1; i <= steps; i++) points.Add(Vector2.Lerp(from, b, i / (float)steps));
+            from = b;
         }
         Engine.MousePosition = a;
         if (UsesMouse(go)) {
