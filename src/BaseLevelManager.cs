@@ -32,7 +32,7 @@ public class BaseLevelManager :BaseSceneManager {
         setAssetsInChild(gameObjects);
     }
 
-    protected virtual void onSceneDone(Notification nofification)
+    protected virtual void onSceneDone(Notification notification)
     {
         // url and assetTypes are paired by index and must have the same length.
         string[] url=new string[]{

@@ -10,7 +10,7 @@ public class BasePageManager : MonoBehaviour
 
    
    private DynamicAsset[] preloadDyAssets;
-   private List<DynamicAsset> textList=new List<DynamicAsset>();  
+   private List<DynamicAsset> assetList=new List<DynamicAsset>();  
 
    public BasePageManager ()
 	{
@@ -35,14 +35,14 @@ public class BasePageManager : MonoBehaviour
                    // Null or destroyed objects are skipped; the field is overwritten per object,
                    // so the merged list below is the real result.
                    preloadDyAssets=go.GetComponentsInChildren<DynamicAsset>();
-                   textList.AddRange(preloadDyAssets);
+                   assetList.AddRange(preloadDyAssets);
                 }
                  
             }
 
-             // Assets from every target are accumulated in textList; calling this twice adds
+             // Assets from every target are accumulated in assetList; calling this twice adds
              // duplicates.
-             preloadDyAssets=textList.ToArray();
+             preloadDyAssets=assetList.ToArray();
 
              
         }

@@ -88,16 +88,16 @@ class GameHelper : SingleTon<GameHelper> {
         Vector3 position = Vector3.zero;
         float scale = 1f;
         if (isCollider) {
-            Collider2D tmp = (Collider2D)go;
+            Collider2D collider = (Collider2D)go;
             // World bounds already hold the object's scale; only world units become pixels.
             scale = 100;
-            size = tmp.bounds.size;
-            position = Camera.main.WorldToScreenPoint(tmp.transform.position);
+            size = collider.bounds.size;
+            position = Camera.main.WorldToScreenPoint(collider.transform.position);
         } else {
-            Image tmp = (Image)go;
-            scale = 100 * tmp.transform.lossyScale.x;
-            size = tmp.rectTransform.sizeDelta;
-            position = Camera.main.WorldToScreenPoint(tmp.transform.position);
+            Image image = (Image)go;
+            scale = 100 * image.transform.lossyScale.x;
+            size = image.rectTransform.sizeDelta;
+            position = Camera.main.WorldToScreenPoint(image.transform.position);
         }
 
         float left = position.x - size.x * 0.5f * scale;
@@ -120,7 +120,7 @@ class GameHelper : SingleTon<GameHelper> {
     public Material CreateAttachmentByTexture(Slot slot, Texture2D texture) {
         if (slot == null) return null;
         if (texture == null) return null;
-        Material tmp = null;
+        Material material = null;
         if (slot.Attachment is MeshAttachment) {
             MeshAttachment ma = slot.Attachment as MeshAttachment;
             if (ma == null) return null;
@@ -146,9 +146,9 @@ class GameHelper : SingleTon<GameHelper> {
             // would use stale values.
             newAtt.UpdateUVs();
 
-            tmp = new Material(Shader.Find("Sprites/Default"));
-            tmp.mainTexture = texture;
-            (newAtt.RendererObject as AtlasRegion).page.rendererObject = tmp;
+            material = new Material(Shader.Find("Sprites/Default"));
+            material.mainTexture = texture;
+            (newAtt.RendererObject as AtlasRegion).page.rendererObject = material;
 
             slot.Attachment = newAtt;
         } else if (slot.Attachment is RegionAttachment) {
@@ -169,13 +169,13 @@ class GameHelper : SingleTon<GameHelper> {
             // Same full-texture flip for region attachments: u 0 to 1, v 1 to 0, not rotated.
             newAtt.SetUVs(0f, 1f, 1f, 0f, false);
 
-            tmp = new Material(Shader.Find("Sprites/Default"));
-            tmp.mainTexture = texture;
-            (newAtt.RendererObject as AtlasRegion).page.rendererObject = tmp;
+            material = new Material(Shader.Find("Sprites/Default"));
+            material.mainTexture = texture;
+            (newAtt.RendererObject as AtlasRegion).page.rendererObject = material;
 
             slot.Attachment = newAtt;
         }
-        return tmp;
+        return material;
     }
 
     /// <summary>

@@ -74,7 +74,7 @@ public class GuideManager : BaseSceneManager
         SingleTon<NotificationCenter>.Instance.AddNotificationEvent("OnSceneDone", onSceneDone);
     }
 
-    protected virtual void onSceneDone(Notification nofification)
+    protected virtual void onSceneDone(Notification notification)
     {
         go2Map = true;
         string[] urls = new string[] { "select/select.xml" };

@@ -24,7 +24,7 @@ public class GuideUI : MonoBehaviour
     /// Maps a level number to its narration clips. Each clip plays against one story panel, so its
     /// entries must match the "level_n" sprites.
     /// </summary>
-    Dictionary<int, AudioClip[]> times = new Dictionary<int, AudioClip[]>();
+    Dictionary<int, AudioClip[]> clips = new Dictionary<int, AudioClip[]>();
 
     AudioClip getClip(string name)
     {
@@ -52,13 +52,13 @@ public class GuideUI : MonoBehaviour
     {
         SingleTon<NotificationCenter>.Instance.AddNotificationEvent("event_unlock_level", OnUnlockLevels);
 
-        times.Add(1, new AudioClip[] { getClip("Lv.1/1"), getClip("Lv.1/2") });
-        times.Add(2, new AudioClip[] { getClip("Lv.2/1"), getClip("Lv.2/2") });
-        times.Add(3, new AudioClip[] { getClip("Lv.3/1"), getClip("Lv.3/2"), getClip("Lv.3/3") });
-        times.Add(4, new AudioClip[] { getClip("Lv.4/1"), getClip("Lv.4/2") });
-        times.Add(5, new AudioClip[] { getClip("Lv.5/1"), getClip("Lv.5/2"), getClip("Lv.5/3") });
-        times.Add(6, new AudioClip[] { getClip("Lv.6/1"), getClip("Lv.6/2") });
-        times.Add(7, new AudioClip[] { getClip("Lv.7/1")});
+        clips.Add(1, new AudioClip[] { getClip("Lv.1/1"), getClip("Lv.1/2") });
+        clips.Add(2, new AudioClip[] { getClip("Lv.2/1"), getClip("Lv.2/2") });
+        clips.Add(3, new AudioClip[] { getClip("Lv.3/1"), getClip("Lv.3/2"), getClip("Lv.3/3") });
+        clips.Add(4, new AudioClip[] { getClip("Lv.4/1"), getClip("Lv.4/2") });
+        clips.Add(5, new AudioClip[] { getClip("Lv.5/1"), getClip("Lv.5/2"), getClip("Lv.5/3") });
+        clips.Add(6, new AudioClip[] { getClip("Lv.6/1"), getClip("Lv.6/2") });
+        clips.Add(7, new AudioClip[] { getClip("Lv.7/1")});
 
         // The lock screen shows when the level has a stored string and its map unlock status is
         // off. It also shows when this level equals the screen-unlock level (2 by default); in
@@ -150,7 +150,7 @@ public class GuideUI : MonoBehaviour
 
     IEnumerator changeImage()
     {
-        for (int i = 0; i < times[levelNum].Length; i++)
+        for (int i = 0; i < clips[levelNum].Length; i++)
         {
             Image image = text.GetComponent<Image>();
             // Each panel slides in 200 units, stays for its clip's length, then slides back out
@@ -169,7 +169,7 @@ public class GuideUI : MonoBehaviour
                 image.sprite = ResManager.Instance.GetAsset("story/story.xml").sprites[(levelNum) + "_" + (i+1)];
             }
             
-            var clip = times[levelNum][i];
+            var clip = clips[levelNum][i];
             sound.clip = clip;
             sound.Play();
             yield return new WaitForSeconds(clip.length);

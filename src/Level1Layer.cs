@@ -86,16 +86,16 @@ public class Level1Layer : LevelLayer
         data.Add(top, topSlot);
     }
 
-    protected override void onLoadComplete(Notification nofification) {
-        base.onLoadComplete(nofification);
+    protected override void onLoadComplete(Notification notification) {
+        base.onLoadComplete(notification);
     }
 
-    protected void onListViewClicked(Notification nofification) {
+    protected void onListViewClicked(Notification notification) {
         // List index is zero-based, while texture files and fishData start at 1, e.g. item 0 loads
         // ".../1".
-        int index = (int)nofification.getGameDatas()[0];
+        int index = (int)notification.getGameDatas()[0];
         index++;
-        string name = (string)nofification.getGameDatas()[1];
+        string name = (string)notification.getGameDatas()[1];
         SingleTon<GameConfigs>.Instance.fishData[name] = index;
 
         // A random voice clip plays only if the previous one has finished, so rapid clicks do not
@@ -113,8 +113,8 @@ public class Level1Layer : LevelLayer
                 "sounds/levels/level1/top"
             };
             int length = clipNames.Length;
-            int random_second = UnityEngine.Random.Range(0, length);
-            AudioClip clip = Resources.Load<AudioClip>(clipNames[random_second]);
+            int randomIndex = UnityEngine.Random.Range(0, length);
+            AudioClip clip = Resources.Load<AudioClip>(clipNames[randomIndex]);
             sound.clip = clip;
             sound.Play();
         }

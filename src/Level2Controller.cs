@@ -41,7 +41,7 @@ public class Level2Controller : LevelController
         cameraBtn.gameObject.SetActive(false);
     }
 
-    private void preDrag(UGUIDrag drag, UnityEngine.EventSystems.PointerEventData fata) {
+    private void preDrag(UGUIDrag drag, UnityEngine.EventSystems.PointerEventData eventData) {
         // Moves the dragged cup to sibling 8 so it draws over the other items while dragged.
         drag.transform.SetSiblingIndex(8);
     }

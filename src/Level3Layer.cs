@@ -46,7 +46,7 @@ public class Level3Layer : LevelLayer
     /// Slots are looked up only after loading completes, and the listed slots are hidden first so
     /// only the chosen clothes show.
     /// </summary>
-    protected override void onLoadComplete(Notification nofification)
+    protected override void onLoadComplete(Notification notification)
     {
         string[] needClose = new string[]{
             "humandress/swimsuit_1",
@@ -96,31 +96,31 @@ public class Level3Layer : LevelLayer
             CreateAttachmentByTexture(girl.skeleton.FindSlot("fishdress/dress_2"), "levels/level1/dress/" + dressIndex + "_2");
 
         }
-        base.onLoadComplete(nofification);
+        base.onLoadComplete(notification);
     }
 
 
-    protected void onListViewClicked(Notification nofification)
+    protected void onListViewClicked(Notification notification)
     {
 
         // The list sends a zero-based index and the texture files are numbered from 1, so item 0
         // loads ".../1".
-        int index = (int)nofification.getGameDatas()[0];
+        int index = (int)notification.getGameDatas()[0];
         index++;
-        string name = (string)nofification.getGameDatas()[1];
+        string name = (string)notification.getGameDatas()[1];
         // A new voice line starts only when none is playing, so fast clicks never cut one off or
         // stack them.
         if (!sound.isPlaying)
         {
 
-            string[] spinName = new string[] { "sounds/levels/level3/bottom", "sounds/levels/level3/dress", "sounds/levels/level3/hair", "sounds/levels/level3/shoes", "sounds/levels/level3/top" };
+            string[] clipNames = new string[] { "sounds/levels/level3/bottom", "sounds/levels/level3/dress", "sounds/levels/level3/hair", "sounds/levels/level3/shoes", "sounds/levels/level3/top" };
 
-            int l = spinName.Length;
+            int l = clipNames.Length;
             // Random.Range with int bounds excludes the upper bound, so this picks 0 to 4 and
-            // stays within spinName.
+            // stays within clipNames.
             int randomChoose = Random.Range(0, l);
-            AudioClip bgm = Resources.Load<AudioClip>(spinName[randomChoose]);
-            sound.clip = bgm;
+            AudioClip clip = Resources.Load<AudioClip>(clipNames[randomChoose]);
+            sound.clip = clip;
             sound.Play();
         }
 

@@ -161,9 +161,9 @@ public class Level4Controller : LevelController
             arrow.enabled=true;
             // The pump waits for a click on it; the arrow moves back and forth by 20 units every
             // half second to point at it.
-            Image all = this.createImage("daqitong1");
-            all.transform.position = (curCollider.transform.position + new Vector3(0, 0.3f, 0));
-            arrow.transform.position = all.transform.position + new Vector3(1, 1, 0);
+            Image pumpImage = this.createImage("daqitong1");
+            pumpImage.transform.position = (curCollider.transform.position + new Vector3(0, 0.3f, 0));
+            arrow.transform.position = pumpImage.transform.position + new Vector3(1, 1, 0);
             arrow.rectTransform.eulerAngles = new Vector3(0, 0, 270);
             Sequence seq = DOTween.Sequence();
             seq.Append(arrow.transform.DOBlendableLocalMoveBy(new Vector2(20, 0), 0.5f));
@@ -172,7 +172,7 @@ public class Level4Controller : LevelController
             seq.Append(arrow.transform.DOBlendableLocalMoveBy(new Vector2(-20, 0), 0.5f)).SetLoops(-1);
             seq.Play();
             arrowSequence = seq;
-            EventTriggerListener.Get(all.gameObject).OnClick += onPumbClicked;
+            EventTriggerListener.Get(pumpImage.gameObject).OnClick += onPumbClicked;
            
         }
         else if (choosName == paint)

@@ -87,14 +87,14 @@ public class Level5Layer : LevelLayer
         SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("onListViewClicked", onListViewClicked);
     }
 
-    protected void onListViewClicked(Notification nofification)
+    protected void onListViewClicked(Notification notification)
     {
         // Payload: item 0 is a zero-based list index and item 1 is the category name.
-        int index = (int)nofification.getGameDatas()[0];
+        int index = (int)notification.getGameDatas()[0];
         // Shifting to 1-based makes list item 0 load asset "1". It also keeps 0 free in
         // elissaSwimData to mean "nothing chosen", which Level7Controller tests for.
         index = index + 1;
-        string name = (string)nofification.getGameDatas()[1];
+        string name = (string)notification.getGameDatas()[1];
 
         // A new voice clip starts only after the last one has ended, so quick clicks don't cut
         // each other off. The clip is random and does not depend on the category.
@@ -111,8 +111,8 @@ public class Level5Layer : LevelLayer
                 "sounds/levels/level5/shoes"
             };
             int length = names.Length;
-            int index2 = UnityEngine.Random.Range(0, length);
-            AudioClip clip = Resources.Load<AudioClip>(names[index2]);
+            int randomIndex = UnityEngine.Random.Range(0, length);
+            AudioClip clip = Resources.Load<AudioClip>(names[randomIndex]);
             sound.clip = clip;
             sound.Play();
         }

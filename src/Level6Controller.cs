@@ -113,20 +113,20 @@ public class Level6Controller : LevelController
             {
                 SingleTon<GameConfigs>.Instance.thomasData["ttop"] = 1;
             }
-            string chooseName1 = choosName;
+            string slotName = choosName;
             if (choosName == bottom)
             {
-                chooseName1 = "buttom";
+                slotName = "buttom";
             }
             // The slot and the list item are both named "buttom", but the texture folder is
             // "bottom", so the path is replaced below.
-            Slot slot = boy.skeleton.FindSlot(chooseName1);
-            string path1 = "levels/level6/" + chooseName1 + "/" + 1;
+            Slot slot = boy.skeleton.FindSlot(slotName);
+            string path = "levels/level6/" + slotName + "/" + 1;
             if (choosName == bottom)
             {
-                path1 = "levels/level6/bottom/1";
+                path = "levels/level6/bottom/1";
             }
-            CreateAttachmentByTexture(slot, path1);
+            CreateAttachmentByTexture(slot, path);
 
 
             changeItem(choosName, 4);

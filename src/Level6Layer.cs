@@ -38,9 +38,9 @@ public class Level6Layer : LevelLayer
         SingleTon<NotificationCenter>.Instance.AddNotificationEvent("onHairDone", onHairDone);
     }
 
-    protected override void onLoadComplete(Notification nofification)
+    protected override void onLoadComplete(Notification notification)
     {
-        base.onLoadComplete(nofification);
+        base.onLoadComplete(notification);
         CreateAttachmentByTexture(hair, "levels/level6/hair/hair1");
     }
 
@@ -64,8 +64,8 @@ public class Level6Layer : LevelLayer
                 "sounds/levels/level6/top"
             };
             int length = names.Length;
-            int index2 = UnityEngine.Random.Range(0, length);
-            AudioClip clip = Resources.Load<AudioClip>(names[index2]);
+            int randomIndex = UnityEngine.Random.Range(0, length);
+            AudioClip clip = Resources.Load<AudioClip>(names[randomIndex]);
             sound.clip = clip;
             sound.Play();
         }

@@ -124,8 +124,8 @@ public class Level7Controller : LevelController
                 // Its Complete handler raises levelCount before InWater starts loading.
                 elissa.transform.DOBlendableLocalMoveBy(new Vector2(1f, 0), 1f).OnComplete(() =>
                 {
-                 var trakcEntry =  elissa.AnimationState.SetAnimation(0, "lv7_5", false);
-                 trakcEntry.Complete += (t) =>
+                 var trackEntry =  elissa.AnimationState.SetAnimation(0, "lv7_5", false);
+                 trackEntry.Complete += (t) =>
                  {
                      AppConfigs.levelCount++;
                      SceneManager.LoadSceneAsync("InWater");

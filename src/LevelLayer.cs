@@ -34,7 +34,7 @@ public class LevelLayer : MonoBehaviour
     /// <summary>
     /// One-shot: unsubscribes on the first load-complete event; overrides should call the base.
     /// </summary>
-    protected virtual void onLoadComplete(Notification nofification) {
+    protected virtual void onLoadComplete(Notification notification) {
         SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadComplete);
     }
 

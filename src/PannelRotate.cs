@@ -21,13 +21,13 @@ public class PannelRotate : MonoBehaviour {
 		Vector3 curPoint = Input.mousePosition;
 		Vector2 screenCenter = Camera.main.WorldToScreenPoint(this.transform.position);
 		float delta = SingleTon<GameHelper>.Instance.getRealAngel(oldPoint, curPoint, screenCenter, GameHelper.Angles.Angle360) * Mathf.Rad2Deg;
-		float temp = 0.02f;
+		float factor = 0.02f;
 		// Jumps of 100 pixels or more rotate less, about 0.003 instead of 0.02 of the measured
 		// angle in degrees.
 		if(Vector2.Distance(oldPoint, curPoint) >= 100) {
-			temp = 0.003f;
+			factor = 0.003f;
 		}
 		oldPoint = curPoint;
-		transform.eulerAngles += new Vector3(0, 0, delta * temp);
+		transform.eulerAngles += new Vector3(0, 0, delta * factor);
 	}
 }
