@@ -28,8 +28,7 @@ public class GuideUI : MonoBehaviour
 
     AudioClip getClip(string name)
     {
-        AudioClip ac = Resources.Load<AudioClip>("sounds/guide/" + name);
-        return ac;
+        return Resources.Load<AudioClip>("sounds/guide/" + name);
     }
 
 

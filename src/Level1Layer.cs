@@ -112,8 +112,7 @@ public class Level1Layer : LevelLayer
                 "sounds/levels/level1/necklace",
                 "sounds/levels/level1/top"
             };
-            int length = clipNames.Length;
-            int randomIndex = UnityEngine.Random.Range(0, length);
+            int randomIndex = UnityEngine.Random.Range(0, clipNames.Length);
             AudioClip clip = Resources.Load<AudioClip>(clipNames[randomIndex]);
             sound.clip = clip;
             sound.Play();

@@ -115,10 +115,9 @@ public class Level3Layer : LevelLayer
 
             string[] clipNames = new string[] { "sounds/levels/level3/bottom", "sounds/levels/level3/dress", "sounds/levels/level3/hair", "sounds/levels/level3/shoes", "sounds/levels/level3/top" };
 
-            int l = clipNames.Length;
             // Random.Range with int bounds excludes the upper bound, so this picks 0 to 4 and
             // stays within clipNames.
-            int randomChoose = Random.Range(0, l);
+            int randomChoose = Random.Range(0, clipNames.Length);
             AudioClip clip = Resources.Load<AudioClip>(clipNames[randomChoose]);
             sound.clip = clip;
             sound.Play();

@@ -110,8 +110,7 @@ public class Level5Layer : LevelLayer
                 "sounds/levels/level5/lip",
                 "sounds/levels/level5/shoes"
             };
-            int length = names.Length;
-            int randomIndex = UnityEngine.Random.Range(0, length);
+            int randomIndex = UnityEngine.Random.Range(0, names.Length);
             AudioClip clip = Resources.Load<AudioClip>(names[randomIndex]);
             sound.clip = clip;
             sound.Play();

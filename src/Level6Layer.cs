@@ -63,8 +63,7 @@ public class Level6Layer : LevelLayer
                 "sounds/levels/level6/shoes",
                 "sounds/levels/level6/top"
             };
-            int length = names.Length;
-            int randomIndex = UnityEngine.Random.Range(0, length);
+            int randomIndex = UnityEngine.Random.Range(0, names.Length);
             AudioClip clip = Resources.Load<AudioClip>(names[randomIndex]);
             sound.clip = clip;
             sound.Play();

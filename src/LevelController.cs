@@ -416,16 +416,15 @@ public class LevelController : MonoBehaviour {
                 for (int i = 0; i < num; i++) {
                     Image img = Resources.Load<Image>("prefeb/normalImage");
                     img = Instantiate<Image>(img);
-                    img.transform.SetParent(content.transform);
+                    img.transform.SetParent(content);
                     img.transform.localScale = Vector3.one;
-                    Image normal = img.GetComponent<Image>();
                     string path = "levels/level" + levelNum + "/level" + levelNum + "_banner2.xml";
                     ResManager.Asset asset = ResManager.Instance.GetAsset(path, ResManager.AssetPath.StreamingAssets);
                     if (asset != null) {
-                        normal.sprite = asset.sprites[name + "_" + (i + 1)];
+                        img.sprite = asset.sprites[name + "_" + (i + 1)];
                     }
-                    normal.name = choosName + "_" + (i + 1);
-                    normal.SetNativeSize();
+                    img.name = choosName + "_" + (i + 1);
+                    img.SetNativeSize();
                 }
                 scrollView2.refreshData();
             }
