@@ -15,7 +15,7 @@ public class BaseLevelManager :BaseSceneManager {
 
 	protected override void Start () {
         base.Start();
-        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("OnSceneDone",onSceneDone);
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent(AppConfigs.OnSceneDone,onSceneDone);
 	}
 
 
@@ -56,7 +56,7 @@ public class BaseLevelManager :BaseSceneManager {
     void OnDestroy()
     {
          // Unregister so the notification center does not call back into a destroyed object.
-         SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("OnSceneDone",onSceneDone);
+         SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.OnSceneDone,onSceneDone);
     }
   
 }

@@ -58,7 +58,7 @@ public class BasePageManager : MonoBehaviour
     }
 
     virtual protected void onLoadComplete(){
-        SingleTon<NotificationCenter>.Instance.postNotificationEvent("LoadedComplate",null);
+        SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.LoadedComplate,null);
     }
 
 	virtual protected void DestroyAssets ()

@@ -65,14 +65,14 @@ public class BaseSceneManager : BasePageManager {
                   allAssets=(ResManager.Asset[])newAssets.Clone();
               }
               // Posted once allAssets is filled, so listeners reading assets see this scene's.
-              SingleTon<NotificationCenter>.Instance.postNotificationEvent("LoadedComplate",null);
+              SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.LoadedComplate,null);
             });
         }else if(cacheAssets!=null&&cacheAssets.Length>0){
                allAssets=(ResManager.Asset[])cacheAssets.Clone();
-               SingleTon<NotificationCenter>.Instance.postNotificationEvent("LoadedComplate",null);
+               SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.LoadedComplate,null);
 
         }else{
-         SingleTon<NotificationCenter>.Instance.postNotificationEvent("LoadedComplate",null);
+         SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.LoadedComplate,null);
         }
     }
 

@@ -71,7 +71,7 @@ public class GuideManager : BaseSceneManager
     {
         base.Start();
 
-        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("OnSceneDone", onSceneDone);
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent(AppConfigs.OnSceneDone, onSceneDone);
     }
 
     protected virtual void onSceneDone(Notification notification)
@@ -84,6 +84,6 @@ public class GuideManager : BaseSceneManager
 
     private void OnDestroy()
     {
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("OnSceneDone", onSceneDone);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.OnSceneDone, onSceneDone);
     }
 }

@@ -49,7 +49,7 @@ public class GuideUI : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("event_unlock_level", OnUnlockLevels);
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent(GameManager.EVENT_UNLOCK_LEVEL, OnUnlockLevels);
 
         clips.Add(1, new AudioClip[] { getClip("Lv.1/1"), getClip("Lv.1/2") });
         clips.Add(2, new AudioClip[] { getClip("Lv.2/1"), getClip("Lv.2/2") });
@@ -128,7 +128,7 @@ public class GuideUI : MonoBehaviour
     void onMapClicked()
     {
         AudioManager.Instance.PlaySoundEffect("UI/button_common");
-        SingleTon<NotificationCenter>.Instance.postNotificationEvent("OnSceneDone", null);
+        SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.OnSceneDone, null);
     }
 
     void OnUnlock()
@@ -185,6 +185,6 @@ public class GuideUI : MonoBehaviour
 
     protected void OnDestroy()
     {
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("event_unlock_level", OnUnlockLevels);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(GameManager.EVENT_UNLOCK_LEVEL, OnUnlockLevels);
     }
 }

@@ -84,7 +84,7 @@ public class LevelController : MonoBehaviour {
     /// callbacks, not the list itself.
     /// </summary>
     protected virtual void Start() {
-        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("LoadedComplate", onLoadComplete);
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent(AppConfigs.LoadedComplate, onLoadComplete);
         Transform first = transform.Find("scroll1");
         if (first) {
             scrollView1 = first.GetComponent<TouchScrollRect>();
@@ -205,11 +205,11 @@ public class LevelController : MonoBehaviour {
         AudioManager.Instance.PlaySoundEffect("UI/button_common");
         setNextEnabled(false);
         AppConfigs.levelCount ++;
-         SingleTon<NotificationCenter>.Instance.postNotificationEvent("OnSceneDone");
+         SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.OnSceneDone);
     }
     IEnumerator change() {
         yield return new WaitForSeconds(2);
-        SingleTon<NotificationCenter>.Instance.postNotificationEvent("OnSceneDone");
+        SingleTon<NotificationCenter>.Instance.postNotificationEvent(AppConfigs.OnSceneDone);
 
     }
 
@@ -231,7 +231,7 @@ public class LevelController : MonoBehaviour {
         foreach(Texture2D tex in _cache.Values) {
             DestroyImmediate(tex);
         }
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadComplete);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoadComplete);
     }
 
     protected virtual void onBackClicked() {
@@ -395,7 +395,7 @@ public class LevelController : MonoBehaviour {
         if (scrollView1) {
             showFirstScrollView();
         }
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadComplete);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoadComplete);
     }
 
 

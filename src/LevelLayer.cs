@@ -15,7 +15,7 @@ public class LevelLayer : MonoBehaviour
     /// Subscribes in Awake, not Start, so a load event posted before Start is still received.
     /// </summary>
     private void Awake() {
-        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("LoadedComplate", onLoadComplete);
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent(AppConfigs.LoadedComplate, onLoadComplete);
     }
 
 
@@ -28,14 +28,14 @@ public class LevelLayer : MonoBehaviour
         foreach(Texture2D tex in _cache.Values) {
             DestroyImmediate(tex);
         }
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadComplete);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoadComplete);
     }
 
     /// <summary>
     /// One-shot: unsubscribes on the first load-complete event; overrides should call the base.
     /// </summary>
     protected virtual void onLoadComplete(Notification notification) {
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadComplete);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoadComplete);
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class OpeningController : MonoBehaviour {
 		AudioManager.Instance.PlayBgMusic("sounds/bg/opening_story", true);
 
 
-		SingleTon<NotificationCenter>.Instance.AddNotificationEvent("LoadedComplate", onLoadedComplate);
+		SingleTon<NotificationCenter>.Instance.AddNotificationEvent(AppConfigs.LoadedComplate, onLoadedComplate);
 		//文章を連続に出す
 		string[] words = new string[] {"Hi~ I am Elissa. Welcome to my world!",
 			"The Great Palace under the Pacific Ocean! It’s fabulous, right?", 
@@ -55,7 +55,7 @@ public class OpeningController : MonoBehaviour {
 	//リソースをロードされた。
 	void onLoadedComplate(Notification curNoti) {
 		// Handler only unsubscribes itself after the first call.
-		SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadedComplate);
+		SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoadedComplate);
 	}
 
 	//背景を切り替え
@@ -87,6 +87,6 @@ public class OpeningController : MonoBehaviour {
 
 
 	void OnDestroy() {
-		SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoadedComplate);
+		SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoadedComplate);
 	}
 }

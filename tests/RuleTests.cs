@@ -209,9 +209,9 @@ public class RuleTests : GameTest {
         next.newAssets = new[] { new ResManager.Asset("home/home.xml", ResManager.AssetType.Sprites, ResManager.AssetPath.StreamingAssets, false) };
         string[] seen = null;
         Action<Notification> onLoaded = n => seen = next.assets?.Select(a => a.url).ToArray();
-        SingleTon<NotificationCenter>.Instance.AddNotificationEvent("LoadedComplate", onLoaded);
+        SingleTon<NotificationCenter>.Instance.AddNotificationEvent(AppConfigs.LoadedComplate, onLoaded);
         player.Wait(0.2f);
-        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent("LoadedComplate", onLoaded);
+        SingleTon<NotificationCenter>.Instance.RemoveNotificationEvent(AppConfigs.LoadedComplate, onLoaded);
         Assert.Equal(new[] { "home/home.xml", "select/select.xml" }, seen);
         Assert.Equal(new[] { "home/home.xml", "select/select.xml" }, next.assets.Select(a => a.url));
         Assert.False(next.assets[1].cached);
