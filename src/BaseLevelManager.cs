@@ -49,7 +49,7 @@ public class BaseLevelManager :BaseSceneManager {
     {
         // Runs only after the select assets finish loading, so the next scene opens with them
         // cached.
-        SceneManager.LoadScene("SelectScene");
+        SceneManager.LoadScene(MyScenesConfigs.MapScene);
     }
     #endregion
 

@@ -58,7 +58,7 @@ public class GuideManager : BaseSceneManager
         // instead of the level.
         if (go2Map)
         {
-            SceneManager.LoadScene("SelectScene");
+            SceneManager.LoadScene(MyScenesConfigs.MapScene);
         }
         else
         {

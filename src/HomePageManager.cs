@@ -21,7 +21,7 @@ public class HomePageManager : BaseSceneManager
 
         // Uses += so handlers already attached to changeScene are kept.
         uiController.changeScene += () => {
-            SceneManager.LoadSceneAsync("LoadingScene");
+            SceneManager.LoadSceneAsync(MyScenesConfigs.LoadingScene);
 
         };
     }

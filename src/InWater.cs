@@ -35,7 +35,7 @@ public class InWater : MonoBehaviour {
         // The ending scene starts loading 1.8s into the 3s glow tween, so the glow is still
         // playing as it loads.
         yield return new WaitForSeconds(1.8f);
-        SceneManager.LoadSceneAsync("Level7EndingScene");
+        SceneManager.LoadSceneAsync(MyScenesConfigs.Level7EndingScene);
 
     }
 	// Update is called once per frame

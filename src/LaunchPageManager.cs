@@ -30,6 +30,6 @@ public class LaunchPageManager : BaseSceneManager
     /// Runs once the cache from toNext is loaded, so HomeScene opens with its sprites ready.
     /// </summary>
     protected override void afterCacheLoaded() {
-        SceneManager.LoadScene("HomeScene");
+        SceneManager.LoadScene(MyScenesConfigs.HomeScene);
     }
 }

@@ -149,7 +149,7 @@ public class Level2Controller : LevelController
         AppConfigs.levelCount++;
         AppConfigs.judgeMapLock();
 
-        SceneManager.LoadSceneAsync("Level2EndingScene");
+        SceneManager.LoadSceneAsync(MyScenesConfigs.Level2EndingScene);
     }
 
     public void onFirstCupIn() {

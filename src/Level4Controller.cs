@@ -124,7 +124,7 @@ public class Level4Controller : LevelController
     IEnumerator change()
     {
         yield return new WaitForSeconds(2f);
-        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Level4EndingScene");
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(MyScenesConfigs.Level4EndingScene);
     }
 
     protected override void onSpriteEnterRect(Collider2D collider)

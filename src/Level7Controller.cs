@@ -128,7 +128,7 @@ public class Level7Controller : LevelController
                  trackEntry.Complete += (t) =>
                  {
                      AppConfigs.levelCount++;
-                     SceneManager.LoadSceneAsync("InWater");
+                     SceneManager.LoadSceneAsync(MyScenesConfigs.InWater);
                  };
                 });
         }

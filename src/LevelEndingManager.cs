@@ -24,7 +24,7 @@ public class LevelEndingManager : BaseSceneManager
 
     protected override void afterCacheLoaded()
     {
-        SceneManager.LoadSceneAsync("SelectScene");
+        SceneManager.LoadSceneAsync(MyScenesConfigs.MapScene);
     }
     private void OnDestroy()
     {

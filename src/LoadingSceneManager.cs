@@ -34,6 +34,6 @@ public class LoadingSceneManager : BaseSceneManager
     {
         //加载场景名称
         Loading.prevSceneName = SceneManager.GetActiveScene().name;
-        SceneManager.LoadScene("OpeningScene");
+        SceneManager.LoadScene(MyScenesConfigs.OpeningScene);
     }
 }

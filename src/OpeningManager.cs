@@ -24,6 +24,6 @@ public class OpeningManager : BaseSceneManager {
 
 	protected override void afterCacheLoaded () {
 		// Only called after the select XML sheets have been cached.
-		SceneManager.LoadScene("SelectScene");
+		SceneManager.LoadScene(MyScenesConfigs.MapScene);
 	}
 }
