@@ -46,7 +46,7 @@ public class Level2EndingController : LevelTextController
         Dictionary<string, int> dataElissa = SingleTon<GameConfigs>.Instance.fishData;
         //hair
         //1_2 1_1/ 选中的 2_2 2_1
-        int hair = dataElissa["hair"];
+        int hair = dataElissa[GameConfigs.fishHair];
         // Zero means nothing was chosen, so the hair falls back to style 1. Hair and dress always
         // get both texture halves; the other parts keep the skeleton's default art on zero.
         if (hair != 0)
@@ -60,19 +60,19 @@ public class Level2EndingController : LevelTextController
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/1_2");
         }
         //necklace
-        int necklace = dataElissa["necklace"];
+        int necklace = dataElissa[GameConfigs.fishNecklace];
         if (necklace != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/necklace"), "levels/level1/necklace/" + necklace);
         }
         //top
-        int top = dataElissa["top"];
+        int top = dataElissa[GameConfigs.fishTop];
         if (top != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/top"), "levels/level1/top/" + top);
         }
         //dress
-        int dress = dataElissa["dress"];
+        int dress = dataElissa[GameConfigs.fishBottom];
         if (dress != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/dress_1"), "levels/level1/dress/" + dress + "_1");
@@ -84,13 +84,13 @@ public class Level2EndingController : LevelTextController
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/dress_2"), "levels/level1/dress/dress_2");
         }
 
-        int earrings = dataElissa["earrings"];
+        int earrings = dataElissa[GameConfigs.fishEarring];
         if (earrings != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/earrings"), "levels/level1/earrings/" + earrings);
         }
 
-        int headwear = dataElissa["headwear"];
+        int headwear = dataElissa[GameConfigs.fishHead];
         if (headwear != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/headwear"), "levels/level1/headwear/" + headwear);

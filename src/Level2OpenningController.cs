@@ -25,7 +25,7 @@ public class Level2OpenningController : LevelTextController {
 		// slots keep their default art.
 		Dictionary<string, int> dict = SingleTon<GameConfigs>.Instance.fishData;
 		//load hair
-		int hair = dict["hair"];
+		int hair = dict[GameConfigs.fishHair];
 		// Zero means nothing picked; hair can't be left empty, so set 1 is loaded instead.
 		if(hair != 0) {
 			// Hair is split over two slots, so an id of 3 loads "levels/level1/hair/3_1" and
@@ -39,20 +39,20 @@ public class Level2OpenningController : LevelTextController {
 		}
 
 		//load necklace
-		int necklace = dict["necklace"];
+		int necklace = dict[GameConfigs.fishNecklace];
 		// Accessories with id zero are simply skipped and keep whatever the skeleton shows.
 		if(necklace != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/necklace"), "levels/level1/necklace/" + necklace);
 		}
 
 		//load top
-		int top = dict["top"];
+		int top = dict[GameConfigs.fishTop];
 		if(top != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/top"), "levels/level1/top/" + top);
 		}
 
 		//load dress
-		int dress = dict["dress"];
+		int dress = dict[GameConfigs.fishBottom];
 		if(dress != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/dress_1"), "levels/level1/dress/" + dress + "_1");
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/dress_2"), "levels/level1/dress/" + dress + "_2");
@@ -65,13 +65,13 @@ public class Level2OpenningController : LevelTextController {
 		}
 
 		//load earrings
-		int earrings = dict["earrings"];
+		int earrings = dict[GameConfigs.fishEarring];
 		if(earrings != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/earrings"), "levels/level1/earrings/" + earrings);
 		}
 
 		//load headwear
-		int headwear = dict["headwear"];
+		int headwear = dict[GameConfigs.fishHead];
 		if(headwear != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/headwear"), "levels/level1/headwear/" + headwear);
 		}

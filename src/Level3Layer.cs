@@ -83,12 +83,12 @@ public class Level3Layer : LevelLayer
 
         // fishData must hold "top" and "dress" keys or the indexer throws; a value of 0 means
         // nothing was chosen, so the default attachment stays.
-        int topIndex = fishData["top"];
+        int topIndex = fishData[GameConfigs.fishTop];
         if (topIndex != 0)
         {
             CreateAttachmentByTexture(girl.skeleton.FindSlot("fishdress/top"), "levels/level1/top/" + topIndex);
         }
-        int dressIndex = fishData["dress"];
+        int dressIndex = fishData[GameConfigs.fishBottom];
         if (dressIndex != 0)
         {
 
@@ -145,10 +145,10 @@ public class Level3Layer : LevelLayer
         {
             // Leaving a dress for separates: the dress is removed and the other half gets piece 1,
             // so the girl is never left with only a top or only a bottom.
-            if (SingleTon<GameConfigs>.Instance.elissaData["dress"] != 0)
+            if (SingleTon<GameConfigs>.Instance.elissaData[GameConfigs.elissaDress] != 0)
             {
                 dressSlot.a = 0;
-                SingleTon<GameConfigs>.Instance.elissaData["dress"] = 0;
+                SingleTon<GameConfigs>.Instance.elissaData[GameConfigs.elissaDress] = 0;
 
                 if (name == top)
                 {
@@ -157,7 +157,7 @@ public class Level3Layer : LevelLayer
                         bottomSlot.a = 1;
                     }
                     CreateAttachmentByTexture(bottomSlot, "levels/level3/bottom/" + 1 + "");
-                    SingleTon<GameConfigs>.Instance.elissaData["bottom"] = 1;
+                    SingleTon<GameConfigs>.Instance.elissaData[GameConfigs.elissaBottom] = 1;
                 }
                 else 
                 {
@@ -166,7 +166,7 @@ public class Level3Layer : LevelLayer
                         topSlot.a = 1;
                     }
                     CreateAttachmentByTexture(topSlot, "levels/level3/top/" + 1 + "");
-                    SingleTon<GameConfigs>.Instance.elissaData["top"] = 1;
+                    SingleTon<GameConfigs>.Instance.elissaData[GameConfigs.elissaTop] = 1;
                 }
             }
 
@@ -240,8 +240,8 @@ public class Level3Layer : LevelLayer
         yield return new WaitForEndOfFrame();
         if (dressSlot.a == 0)
         {
-            SingleTon<GameConfigs>.Instance.elissaData["bottom"] = 0;
-            SingleTon<GameConfigs>.Instance.elissaData["top"] = 0;
+            SingleTon<GameConfigs>.Instance.elissaData[GameConfigs.elissaBottom] = 0;
+            SingleTon<GameConfigs>.Instance.elissaData[GameConfigs.elissaTop] = 0;
             dressSlot.a = 1;
         }
 

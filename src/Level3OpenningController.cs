@@ -15,7 +15,7 @@ public class Level3OpenningController : LevelTextController {
 		base.onLoadComplete();
 		//load hair
 		Dictionary<string, int> dict = SingleTon<GameConfigs>.Instance.fishData;
-		int hair = dict["hair"];
+		int hair = dict[GameConfigs.fishHair];
 		if(hair != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + hair + "_1");
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/" + hair + "_2");
@@ -26,19 +26,19 @@ public class Level3OpenningController : LevelTextController {
 		}
 		
 		//load necklace
-		int necklace = dict["necklace"];
+		int necklace = dict[GameConfigs.fishNecklace];
 		if(necklace != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/necklace"), "levels/level1/necklace/" + necklace);
 		}
 		
 		//load top
-		int top = dict["top"];
+		int top = dict[GameConfigs.fishTop];
 		if(top != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/top"), "levels/level1/top/" + top);
 		}
 		
 		//load dress
-		int dress = dict["dress"];
+		int dress = dict[GameConfigs.fishBottom];
 		if(dress != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/dress_1"), "levels/level1/dress/" + dress + "_1");
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/dress_2"), "levels/level1/dress/" + dress + "_2");
@@ -49,13 +49,13 @@ public class Level3OpenningController : LevelTextController {
 		}
 		
 		//load earrings
-		int earrings = dict["earrings"];
+		int earrings = dict[GameConfigs.fishEarring];
 		if(earrings != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/earrings"), "levels/level1/earrings/" + earrings);
 		}
 		
 		//load headwear
-		int headwear = dict["headwear"];
+		int headwear = dict[GameConfigs.fishHead];
 		if(headwear != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("fishdress/headwear"), "levels/level1/headwear/" + headwear);
 		}

@@ -63,7 +63,7 @@ public class Level4EndingController : LevelTextController
         Dictionary<string, int> dataElissa = SingleTon<GameConfigs>.Instance.elissaData;
         //hair
         //1_2 1_1/ 选中的 2_2 2_1
-        int hair = dataElissa["hair"];
+        int hair = dataElissa[GameConfigs.elissaHair];
         if (hair != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + hair + "_1");
@@ -75,9 +75,9 @@ public class Level4EndingController : LevelTextController
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/1_2");
         }
 
-        int top = dataElissa["top"];
-        int bottom = dataElissa["bottom"];
-        int dress = dataElissa["dress"];
+        int top = dataElissa[GameConfigs.elissaTop];
+        int bottom = dataElissa[GameConfigs.elissaBottom];
+        int dress = dataElissa[GameConfigs.elissaDress];
 
         //human dress
         if (dress != 0)//有连衣裙
@@ -100,7 +100,7 @@ public class Level4EndingController : LevelTextController
         }
 
         //鞋子
-        int shoes = dataElissa["shoes"];
+        int shoes = dataElissa[GameConfigs.elissaShoes];
         if (shoes != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_2"), "levels/level3/shoes/" + shoes + "_2");

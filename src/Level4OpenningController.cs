@@ -61,7 +61,7 @@ public class Level4OpenningController : LevelTextController {
 		}
 
 		
-		int hair = dict["hair"];
+		int hair = dict[GameConfigs.elissaHair];
 		if(hair != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + hair + "_1");
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/" + hair + "_2");
@@ -72,9 +72,9 @@ public class Level4OpenningController : LevelTextController {
 		}
 		
 		
-		int top = dict["top"];
-		int bottom = dict["bottom"];
-		int dress = dict["dress"];
+		int top = dict[GameConfigs.elissaTop];
+		int bottom = dict[GameConfigs.elissaBottom];
+		int dress = dict[GameConfigs.elissaDress];
 		// A dress replaces both top and bottom, so those slots are hidden; without a dress, the
 		// dress slot is hidden instead.
 		if(dress != 0) {
@@ -93,7 +93,7 @@ public class Level4OpenningController : LevelTextController {
 		}
 		
 		
-		int shoes = dict["shoes"];
+		int shoes = dict[GameConfigs.elissaShoes];
 		if(shoes != 0) {
 			// Shoes use two slots, so shoe 2 loads "levels/level3/shoes/2_2" and "2_1".
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_2"), "levels/level3/shoes/" + shoes + "_2");

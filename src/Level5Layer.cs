@@ -120,7 +120,7 @@ public class Level5Layer : LevelLayer
         // level5. Only hair, shoes and swimsuit are recorded. An unknown name changes nothing.
         if (name == hair)
         {
-            SingleTon<GameConfigs>.Instance.elissaSwimData["hair1"] = index;
+            SingleTon<GameConfigs>.Instance.elissaSwimData[GameConfigs.elissaHair1] = index;
             // "_1" goes on the hair_1 slot and "_2" on hair_2. Level7Controller repeats this
             // pairing.
             CreateAttachmentByTexture(hairSlot, "levels/level1/" + name + "/" + index + "_1");
@@ -128,7 +128,7 @@ public class Level5Layer : LevelLayer
         }
         else if (name == shoes)
         {
-            SingleTon<GameConfigs>.Instance.elissaSwimData["shoes1"] = index;
+            SingleTon<GameConfigs>.Instance.elissaSwimData[GameConfigs.elissaShoes1] = index;
             // The shoes_2 slot takes the plain index and shoes_1 takes the "_1" texture.
             // Level7Controller uses the same split.
             CreateAttachmentByTexture(shoesLeftSlot, "levels/level5/shoes/" + index);
@@ -136,7 +136,7 @@ public class Level5Layer : LevelLayer
         }
         else if (name == swimsuit)
         {
-            SingleTon<GameConfigs>.Instance.elissaSwimData["swimsuit"] = index;
+            SingleTon<GameConfigs>.Instance.elissaSwimData[GameConfigs.elissaSwimSuit] = index;
             CreateAttachmentByTexture(swimsuitBottomSlot, "levels/level5/swimsuit/" + index + "_2");
             CreateAttachmentByTexture(swimsuitTopSlot, "levels/level5/swimsuit/" + index + "_1");
         }

@@ -21,7 +21,7 @@ public class Level5OpenningController : LevelTextController {
 		//load elissa
 		//load hair
 		Dictionary<string, int> dict = SingleTon<GameConfigs>.Instance.elissaData;
-		int hair = dict["hair"];
+		int hair = dict[GameConfigs.elissaHair];
 		if(hair != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + hair + "_1");
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/" + hair + "_2");
@@ -33,9 +33,9 @@ public class Level5OpenningController : LevelTextController {
 		
 		
 		//load top
-		int top = dict["top"];
-		int bottom = dict["bottom"];
-		int dress = dict["dress"];
+		int top = dict[GameConfigs.elissaTop];
+		int bottom = dict[GameConfigs.elissaBottom];
+		int dress = dict[GameConfigs.elissaDress];
 		if(dress != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/dress"), "levels/level3/dress/" + dress);
 			elissa.skeleton.FindSlot("humandress/buttom_1").A = 0;
@@ -54,7 +54,7 @@ public class Level5OpenningController : LevelTextController {
 		
 
 		//load shoes
-		int shoes = dict["shoes"];
+		int shoes = dict[GameConfigs.elissaShoes];
 		if(shoes != 0) {
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_2"), "levels/level3/shoes/" + shoes + "_2");
 			CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_1"), "levels/level3/shoes/" + shoes + "_1");

@@ -103,15 +103,15 @@ public class Level6Controller : LevelController
             //主角本身的衣服
             if (choosName == bottom)
             {
-                SingleTon<GameConfigs>.Instance.thomasData["tbottom"] = 1;
+                SingleTon<GameConfigs>.Instance.thomasData[GameConfigs.thomasBottom] = 1;
             }
             else if (choosName == shoes)
             {
-                SingleTon<GameConfigs>.Instance.thomasData["tshoes"] = 1;
+                SingleTon<GameConfigs>.Instance.thomasData[GameConfigs.thomasShoes] = 1;
             }
             else if (choosName == top)
             {
-                SingleTon<GameConfigs>.Instance.thomasData["ttop"] = 1;
+                SingleTon<GameConfigs>.Instance.thomasData[GameConfigs.thomasTop] = 1;
             }
             string slotName = choosName;
             if (choosName == bottom)

@@ -75,15 +75,15 @@ public class Level6Layer : LevelLayer
         if (name == "buttom")
         {
             path = "levels/level6/bottom/" + index;
-            SingleTon<GameConfigs>.Instance.thomasData["tbottom"] = index;
+            SingleTon<GameConfigs>.Instance.thomasData[GameConfigs.thomasBottom] = index;
         }
         else if (name == "shoes")
         {
-            SingleTon<GameConfigs>.Instance.thomasData["tshoes"] = index;
+            SingleTon<GameConfigs>.Instance.thomasData[GameConfigs.thomasShoes] = index;
         }
         else if (name == "top")
         {
-            SingleTon<GameConfigs>.Instance.thomasData["ttop"] = index;
+            SingleTon<GameConfigs>.Instance.thomasData[GameConfigs.thomasTop] = index;
         }
         CreateAttachmentByTexture(boy.skeleton.FindSlot(name), path);
     }

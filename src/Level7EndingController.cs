@@ -35,7 +35,7 @@ public class Level7EndingController : LevelTextController
         //--------elissa-------------------
         Dictionary<string, int> dataElissa = SingleTon<GameConfigs>.Instance.elissaSwimData;
         //swimsuits
-        int swimsuit = dataElissa["swimsuit"];
+        int swimsuit = dataElissa[GameConfigs.elissaSwimSuit];
         // Note the crossed mapping: the _2 texture goes to swimsuit_4 and the _1 texture to
         // swimsuit_3.
         if (swimsuit != 0)
@@ -45,7 +45,7 @@ public class Level7EndingController : LevelTextController
         }
 
         //shoes
-        int shoes1 = dataElissa["shoes1"];
+        int shoes1 = dataElissa[GameConfigs.elissaShoes1];
         if (shoes1 != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_2"), "levels/level5/shoes/" + shoes1);
@@ -56,20 +56,20 @@ public class Level7EndingController : LevelTextController
         Dictionary<string, int> dataBoy = SingleTon<GameConfigs>.Instance.thomasData;
 
         //ttop
-        int ttop = dataBoy["ttop"];
+        int ttop = dataBoy[GameConfigs.thomasTop];
         if (ttop != 0)
         {
             CreateAttachmentByTexture(boy.skeleton.FindSlot("top"), "levels/level6/top/" + ttop);
         }
 
         //tbottom
-        int tbottom = dataBoy["tbottom"];
+        int tbottom = dataBoy[GameConfigs.thomasBottom];
         if (tbottom != 0)
         {
             CreateAttachmentByTexture(boy.skeleton.FindSlot("buttom"), "levels/level6/bottom/" + tbottom);
         }
         //tshoes
-        int tshoes = dataBoy["tshoes"];
+        int tshoes = dataBoy[GameConfigs.thomasShoes];
         if (tshoes != 0)
         {
             CreateAttachmentByTexture(boy.skeleton.FindSlot("shoes"), "levels/level6/shoes/" + tshoes);
