@@ -64,8 +64,8 @@ public class Level7Controller : LevelController
         textManager.setData(txts, delayTimes, soundNames);
         textManager.showText();
         textManager.onTextEnd = onTextDone;
-        var dict = SingleTon<GameConfigs>.Instance.elissaSwimData;
-        int swimsuit = dict[GameConfigs.elissaSwimSuit];
+        var swimData = SingleTon<GameConfigs>.Instance.elissaSwimData;
+        int swimsuit = swimData[GameConfigs.elissaSwimSuit];
         // Zero means nothing was picked, because the levels store 1-based numbers. The skeleton's
         // own attachment stays.
         if (swimsuit != 0)
@@ -75,7 +75,7 @@ public class Level7Controller : LevelController
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/swimsuit_4"), "levels/level5/swimsuit/" + swimsuit + "_2");
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/swimsuit_3"), "levels/level5/swimsuit/" + swimsuit + "_1");
         }
-        int hair1 = dict[GameConfigs.elissaHair1];
+        int hair1 = swimData[GameConfigs.elissaHair1];
         if (hair1 != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + hair1 + "_1");
@@ -86,24 +86,24 @@ public class Level7Controller : LevelController
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_1"), "levels/level1/hair/" + 1 + "_1");
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("hair_2"), "levels/level1/hair/" + 1 + "_2");
         }
-        int shoes = dict[GameConfigs.elissaShoes1];
+        int shoes = swimData[GameConfigs.elissaShoes1];
         if (shoes != 0)
         {
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_2"), "levels/level5/shoes/" + shoes);
             CreateAttachmentByTexture(elissa.skeleton.FindSlot("humandress/shoes_1"), "levels/level5/shoes/" + shoes + "_1");
         }
-        var dict1 = SingleTon<GameConfigs>.Instance.thomasData;
-        int top = dict1[GameConfigs.thomasTop];
+        var thomasData = SingleTon<GameConfigs>.Instance.thomasData;
+        int top = thomasData[GameConfigs.thomasTop];
         if (top != 0)
         {
             CreateAttachmentByTexture(thomas.skeleton.FindSlot("top"), "levels/level6/top/" + top);
         }
-        int bottom = dict1[GameConfigs.thomasBottom];
+        int bottom = thomasData[GameConfigs.thomasBottom];
         if (bottom != 0)
         {
             CreateAttachmentByTexture(thomas.skeleton.FindSlot("buttom"), "levels/level6/bottom/" + bottom);
         }
-        int tshoes = dict1[GameConfigs.thomasShoes];
+        int tshoes = thomasData[GameConfigs.thomasShoes];
         if (tshoes != 0)
         {
             CreateAttachmentByTexture(thomas.skeleton.FindSlot("shoes"), "levels/level6/shoes/" + tshoes);
