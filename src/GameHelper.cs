@@ -69,11 +69,11 @@ class GameHelper : SingleTon<GameHelper> {
     public float getRealAngel(Vector2 begin, Vector2 end, Vector2 center, Angles angles = Angles.Angle360) {
         // The angle between the two points as seen from the centre. Vector2.Angle is unsigned,
         // 0..180; with Angle360 the clockwise sign turns it negative, for example 30 becomes -30.
-        float abs = Vector2.Angle(begin - center, end - center);
+        float angle = Vector2.Angle(begin - center, end - center);
         if (angles == Angles.Angle360 && judgeClockWise(begin, end, center)) {
-            abs = -abs;
+            angle = -angle;
         }
-        return abs;
+        return angle;
     }
 
 

@@ -37,7 +37,7 @@ public class HomePageUIController : MonoBehaviour
             s.Play();
         });
 
-        EventTriggerListener.Get(logo.gameObject).OnClick += (GameObject s, PointerEventData pose) => {
+        EventTriggerListener.Get(logo.gameObject).OnClick += (GameObject go, PointerEventData eventData) => {
             if (!sound.isPlaying) {
                 sound.Play();
             }

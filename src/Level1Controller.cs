@@ -33,11 +33,11 @@ public class Level1Controller : LevelController
 
         setNextVisibled(true);
         // Hair passes 4 to changeItem and every other part passes 8.
-        int headOrNot = 8;
+        int count = 8;
         if (choosName == hair) {
-            headOrNot = 4;
+            count = 4;
         }
-        changeItem(choosName, headOrNot);
+        changeItem(choosName, count);
     }
 
     protected override void onSecondScrollViewClicked(int index, Vector3 nowPoint) {

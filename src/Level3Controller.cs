@@ -22,12 +22,12 @@ public class Level3Controller : LevelController
         base.onFirstScrollViewClicked(which, nowPoint);
 
         setNextVisibled(true);
-        int headOrNot = 8;
+        int count = 8;
         // Hair passes 4 to changeItem and every other part passes 8.
         if (scrollView1.getItems()[which].name == hair) {
-            headOrNot = 4;
+            count = 4;
         }
-        changeItem(scrollView1.getItems()[which].name, headOrNot);
+        changeItem(scrollView1.getItems()[which].name, count);
     }
 
     protected override void onSecondScrollViewClicked(int index, Vector3 nowPoint) {

@@ -117,8 +117,8 @@ public class Level3Layer : LevelLayer
 
             // Random.Range with int bounds excludes the upper bound, so this picks 0 to 4 and
             // stays within clipNames.
-            int randomChoose = Random.Range(0, clipNames.Length);
-            AudioClip clip = Resources.Load<AudioClip>(clipNames[randomChoose]);
+            int randomIndex = Random.Range(0, clipNames.Length);
+            AudioClip clip = Resources.Load<AudioClip>(clipNames[randomIndex]);
             sound.clip = clip;
             sound.Play();
         }

@@ -95,10 +95,10 @@ public class Level4Controller : LevelController
     {
         // Sprites are looked up by the chosen item's name, and the index only matters when that
         // lookup gives nothing.
-        Sprite ls = ResManager.Instance.GetAsset("levels/level4/level4_use.xml", ResManager.AssetPath.StreamingAssets).sprites[choosName];
-        if (ls)
+        Sprite assetSp = ResManager.Instance.GetAsset("levels/level4/level4_use.xml", ResManager.AssetPath.StreamingAssets).sprites[choosName];
+        if (assetSp)
         {
-            return ls;
+            return assetSp;
 
         }
         return base.getSprite(index);
@@ -287,11 +287,11 @@ public class Level4Controller : LevelController
         arrowSequence.Kill();
         EventTriggerListener.Get(go).OnClick -= onPumbClicked;
      Image pump=  go.GetComponent<Image>();
-     int wheerIndex=  SingleTon<CollisionManager>.Instance.getColliderIndex(curCollider);
+     int wheelIndex=  SingleTon<CollisionManager>.Instance.getColliderIndex(curCollider);
      removeCollider(curCollider);
      soundName = AudioManager.Instance.PlayMusic("sounds/levels/level4/tool", 1f, true, false);
 
-     StartCoroutine(putAirIn(pump, wheerIndex));
+     StartCoroutine(putAirIn(pump, wheelIndex));
      pumpCount++;
      // The pump gets its checkmark after the second wheel, but judge for each wheel runs only when
      // putAirIn ends.
@@ -305,7 +305,7 @@ public class Level4Controller : LevelController
     /// Two puffs 0.5 s apart: stages 1 and 2 are posted for the wheel, and Level4Layer turns these
     /// into wheel textures 2 and 3.
     /// </summary>
-    IEnumerator putAirIn(Image pump,int wheerIndex)
+    IEnumerator putAirIn(Image pump,int wheelIndex)
     {
 
         AssetOfStreamingAssets aos = ResManager.Instance.GetAsset("levels/level4/level4_use.xml", ResManager.AssetPath.StreamingAssets);
@@ -314,7 +314,7 @@ public class Level4Controller : LevelController
          pump.sprite = aos.sprites["daqitong"];
          List<object> data = new List<object>();
          data.Add(1);
-         data.Add(wheerIndex);
+         data.Add(wheelIndex);
          postNotice("putAirIn", data);
         yield return new WaitForSeconds(0.5f);
         pump.sprite = aos.sprites["daqitong1"];
@@ -322,7 +322,7 @@ public class Level4Controller : LevelController
         pump.sprite = aos.sprites["daqitong"];
         data.Clear();
         data.Add(2);
-        data.Add(wheerIndex);
+        data.Add(wheelIndex);
         postNotice("putAirIn", data);
 
         yield return new WaitForSeconds(0.5f);

@@ -49,7 +49,7 @@ public class Level5Layer : LevelLayer
         // Every slot listed here is made fully transparent before this level's own slots are
         // looked up. A name missing from the skeleton makes FindSlot return null, and the alpha
         // line then throws.
-        string[] fishNames = new string[]
+        string[] hideItems = new string[]
         {
             "humandress/buttom2",
             "humandress/top",
@@ -63,10 +63,10 @@ public class Level5Layer : LevelLayer
             "modle/fish",
             "fishdress/dress_2",
         };
-        for (int i = 0; i < fishNames.Length; i++)
+        for (int i = 0; i < hideItems.Length; i++)
         {
-            print(fishNames[i]);
-            girl.skeleton.FindSlot(fishNames[i]).A = 0;
+            print(hideItems[i]);
+            girl.skeleton.FindSlot(hideItems[i]).A = 0;
         }
         hairSlot = girl.skeleton.FindSlot("hair_1");
         hairBackSlot = girl.skeleton.FindSlot("hair_2");
@@ -100,7 +100,7 @@ public class Level5Layer : LevelLayer
         // each other off. The clip is random and does not depend on the category.
         if (!sound.isPlaying)
         {
-            string[] names = new string[]
+            string[] clipNames = new string[]
             {
                 "sounds/levels/level5/blush",
                 "sounds/levels/level5/eyelash",
@@ -110,8 +110,8 @@ public class Level5Layer : LevelLayer
                 "sounds/levels/level5/lip",
                 "sounds/levels/level5/shoes"
             };
-            int randomIndex = UnityEngine.Random.Range(0, names.Length);
-            AudioClip clip = Resources.Load<AudioClip>(names[randomIndex]);
+            int randomIndex = UnityEngine.Random.Range(0, clipNames.Length);
+            AudioClip clip = Resources.Load<AudioClip>(clipNames[randomIndex]);
             sound.clip = clip;
             sound.Play();
         }

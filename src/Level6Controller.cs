@@ -210,20 +210,20 @@ public class Level6Controller : LevelController
     /// </summary>
     Image createImage(string name, Transform parent = null)
     {
-        Image prefeb = Resources.Load<Image>("prefeb/normalImage");
-        prefeb = GameObject.Instantiate(prefeb);
-        prefeb.sprite = ResManager.Instance.GetAsset("levels/level6/level6_use.xml", ResManager.AssetPath.StreamingAssets).sprites[name];
+        Image normalImage = Resources.Load<Image>("prefeb/normalImage");
+        normalImage = GameObject.Instantiate(normalImage);
+        normalImage.sprite = ResManager.Instance.GetAsset("levels/level6/level6_use.xml", ResManager.AssetPath.StreamingAssets).sprites[name];
         if (parent)
         {
-            prefeb.transform.SetParent(parent);
+            normalImage.transform.SetParent(parent);
         }
         else
         {
-            prefeb.transform.SetParent(canvas);
+            normalImage.transform.SetParent(canvas);
         }
-        prefeb.transform.localScale = Vector3.one;
-        prefeb.SetNativeSize();
-        return prefeb;
+        normalImage.transform.localScale = Vector3.one;
+        normalImage.SetNativeSize();
+        return normalImage;
     }
 
 

@@ -55,7 +55,7 @@ public class Level6Layer : LevelLayer
 
         if (!sound.isPlaying)
         {
-            string[] names = new string[]
+            string[] clipNames = new string[]
             {
                 "sounds/levels/level6/beard",
                 "sounds/levels/level6/bottom",
@@ -63,8 +63,8 @@ public class Level6Layer : LevelLayer
                 "sounds/levels/level6/shoes",
                 "sounds/levels/level6/top"
             };
-            int randomIndex = UnityEngine.Random.Range(0, names.Length);
-            AudioClip clip = Resources.Load<AudioClip>(names[randomIndex]);
+            int randomIndex = UnityEngine.Random.Range(0, clipNames.Length);
+            AudioClip clip = Resources.Load<AudioClip>(clipNames[randomIndex]);
             sound.clip = clip;
             sound.Play();
         }

@@ -125,20 +125,20 @@ public class LevelController : MonoBehaviour {
         mapBtn = Resources.Load<Button>("prefeb/map");
         mapBtn = Instantiate<Button>(mapBtn);
         mapBtn.GetComponent<UITouchScale>().onTouchClick.AddListener(onMapClicked);
-        RectTransform rec = mapBtn.GetComponent<RectTransform>();
-        rec.SetParent(canvas);
-        rec.localScale = Vector3.one;
-        rec.localPosition = rec.localPosition - new Vector3(0,0, rec.localPosition.z);
-        rec.anchoredPosition = new Vector3(-20, -20, 0);
+        RectTransform mapRect = mapBtn.GetComponent<RectTransform>();
+        mapRect.SetParent(canvas);
+        mapRect.localScale = Vector3.one;
+        mapRect.localPosition = mapRect.localPosition - new Vector3(0,0, mapRect.localPosition.z);
+        mapRect.anchoredPosition = new Vector3(-20, -20, 0);
 
         nextBtn = Resources.Load<Button>("prefeb/next");
         nextBtn = Instantiate<Button>(nextBtn);
         nextBtn.GetComponent<UITouchScale>().onTouchClick.AddListener(onNextClicked);
-        RectTransform rect = nextBtn.GetComponent<RectTransform>();
-        rect.SetParent(canvas);
-        rect.localScale = Vector3.one;
-        rect.localPosition = rect.localPosition - new Vector3(0, 0, rect.localPosition.z);
-        rect.anchoredPosition = new Vector3(-20, -120, 0);
+        RectTransform nextRect = nextBtn.GetComponent<RectTransform>();
+        nextRect.SetParent(canvas);
+        nextRect.localScale = Vector3.one;
+        nextRect.localPosition = nextRect.localPosition - new Vector3(0, 0, nextRect.localPosition.z);
+        nextRect.anchoredPosition = new Vector3(-20, -120, 0);
         // The next button starts hidden; only its Image is toggled, so it still exists and can be
         // re-enabled.
         setNextVisibled(false);
@@ -148,20 +148,20 @@ public class LevelController : MonoBehaviour {
         GameObject screen = new GameObject();
         screen.name = "camera";
         cameraBtn = screen.AddComponent<Button>();
-        RectTransform rec1 = screen.AddComponent<RectTransform>();
+        RectTransform cameraRect = screen.AddComponent<RectTransform>();
         Image img = screen.AddComponent<Image>();
-        rec1.SetParent(GameObject.Find("Canvas").transform);
+        cameraRect.SetParent(GameObject.Find("Canvas").transform);
         cameraBtn.onClick.AddListener(onCameraClicked);
         Texture2D t = Resources.Load<Texture2D>("levels/public_btn_photo");
         Sprite sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
         img.sprite = sprite;
         img.SetNativeSize();
-        rec1.localScale = Vector3.one;
-        rec1.pivot = new Vector2(0, 1);
-        rec1.anchorMax = new Vector2(0, 1);
-        rec1.anchorMin = new Vector2(0, 1);
-        rec1.anchoredPosition = new Vector2(20, -20);
-        rec1.localPosition = rec1.localPosition - new Vector3(0, 0, rec1.localPosition.z);
+        cameraRect.localScale = Vector3.one;
+        cameraRect.pivot = new Vector2(0, 1);
+        cameraRect.anchorMax = new Vector2(0, 1);
+        cameraRect.anchorMin = new Vector2(0, 1);
+        cameraRect.anchoredPosition = new Vector2(20, -20);
+        cameraRect.localPosition = cameraRect.localPosition - new Vector3(0, 0, cameraRect.localPosition.z);
     }
 
     /// <summary>

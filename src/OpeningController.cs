@@ -59,9 +59,9 @@ public class OpeningController : MonoBehaviour {
 	}
 
 	//背景を切り替え
-	void changeTexture(Sprite ss) {
+	void changeTexture(Sprite sprite) {
 		SpriteRenderer r = background.GetComponent<SpriteRenderer>();
-		r.sprite = ss;
+		r.sprite = sprite;
 	}
 
 	//デリゲート関数
