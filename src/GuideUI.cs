@@ -165,7 +165,7 @@ public class GuideUI : MonoBehaviour
                 image.sprite = spr;
             }else
             {
-                image.sprite = ResManager.Instance.GetAsset("story/story.xml").sprites[(levelNum) + "_" + (i+1)];
+                image.sprite = ResManager.Instance.GetAsset("story/story.xml").sprites[levelNum + "_" + (i+1)];
             }
             
             var clip = clips[levelNum][i];

@@ -282,7 +282,7 @@ public class LevelController : MonoBehaviour {
     /// The drag image uses the subclass sprite if one is given, else the list item's own sprite.
     /// </summary>
     private void onFirstScrollViewDragBegan(int index, PointerEventData data) {
-        Image current = (scrollView1.getItems())[index];
+        Image current = scrollView1.getItems()[index];
         choosName = current.name;
         Sprite sprite = getSprite(index);
         if (sprite == null) {
